@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MenuLevel : MonoBehaviour {
+
+	public int level;
+	public int efficiency;
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
