@@ -1,0 +1,4 @@
+public class GameManager {
+	public static bool isSoundOn = true;
+	public static bool isMute = false;
+}

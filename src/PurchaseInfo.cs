@@ -1,0 +1,4 @@
+public class PurchaseInfo {
+	public string productId;
+	public string purchaseState;
+}
