@@ -9,13 +9,23 @@ public class AdMob : MonoBehaviour
 
     private void Awake()
     {
+        numplays = PlayerPrefs.GetInt("numplays", 0);
     }
 
     private void SetAds(bool ads)
     {
+        if (ads)
+        {
+            ShowDelay();
+        }
+        else
+        {
+            AdBanner.Show(false);
+        }
     }
 
     private void ShowDelay()
     {
+        AdBanner.Show(showAds && numplays >= minPlaysForAds);
     }
 }

@@ -49,7 +49,7 @@ public class CivvieFemaleBehaviour : MonoBehaviour {
 	void ded() {
 		Debug.Log("civvie ded!!");
 		BroadcastMessage("Speed",0.0f);
-		levelInfo.BroadcastMessage("Dead");
+		levelInfo.BroadcastMessage("Dead", transform);
 		Destroy(GetComponent<Collider>());
 		Destroy(GetComponent<Interaction_Random>());
 		Destroy(GetComponent<NavigationAgentComponent>());

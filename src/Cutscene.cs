@@ -21,6 +21,7 @@ public class Cutscene : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		Invoke("LoadLevel", 1.0f);
 		AndroidPurchases.Load();
 		PlayerPrefs.SetString("title",title);
 		styleLoading = skin.GetStyle("loading");

@@ -11,6 +11,15 @@ public class DataMate : MonoBehaviour {
 	}
 	
 	public void PostUnsaved() {
+		foreach (string scene in LevelInfo.leaderboards.Keys) {
+			int level = Convert.ToInt32(scene.Substring(5));
+			string key = "unsaved_" + level;
+			if (PlayerPrefs.HasKey (key)) {
+				int score = PlayerPrefs.GetInt (key);
+				PlayerPrefs.DeleteKey (key);
+				PostScore(PlayerPrefs.GetString("user"), score, level);
+			}
+		}
 	}
 	
 	public void PutHiScore (TextMesh mesh, string scene) {

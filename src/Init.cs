@@ -53,7 +53,7 @@ public class Init : MonoBehaviour {
 			PlayerPrefs.SetInt ("1", 0);
 		}
 		if (!PlayerPrefs.HasKey ("playing")) {
-			PlayerPrefs.SetInt ("playing", 1);
+			PlayerPrefs.SetString ("playing", "1");
 		}
 		rect = new Rect(Screen.width/2-image.width/2, Screen.height/2-image.height/2, 600, 400);
 	}

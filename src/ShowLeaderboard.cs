@@ -15,6 +15,7 @@ public class ShowLeaderboard : MonoBehaviour
 	{
 		RaycastHit hit = hi.hit;
 		if(hit.transform.name == transform.name) {
+			Leaderboard.Show(heyzapLeaderboardId);
 		}
 	}
 }

@@ -53,7 +53,12 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
-		public static void RotateAroundPivot(float angle, Vector2 pivot) { GUI.matrix = GUI.matrix; }
+		// Sets the GUI matrix to a turn by the angle about the pivot; drawing itself is not turned.
+		public static void RotateAroundPivot(float angle, Vector2 pivot)
+		{
+			float c = Mathf.Cos(angle * Mathf.Deg2Rad), s = Mathf.Sin(angle * Mathf.Deg2Rad);
+			GUI.matrix = new Matrix4x4 { m00 = c, m01 = -s, m03 = pivot.x - c * pivot.x + s * pivot.y, m10 = s, m11 = c, m13 = pivot.y - s * pivot.x - c * pivot.y, m22 = 1, m33 = 1 };
+		}
 	}
 
 	public static class GUI

@@ -168,7 +168,7 @@ namespace UnityEngine
 		public string text
 		{
 			get { return _text; }
-			set { if (value != _text) Host.Print("text " + name + ": " + value); _text = value; }
+			set { if (value != _text) Host.Print("text " + (transform.parent != null ? transform.parent.name + "/" : "") + name + ": " + value); _text = value; }
 		}
 	}
 }

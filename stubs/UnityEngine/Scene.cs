@@ -205,16 +205,20 @@ namespace UnityEngine
 		public static readonly List<string> urls = new List<string>();
 		public static readonly List<string> sounds = new List<string>();
 		public static bool quit;
+		// Paces frames to the wall clock, as a device does.
+		public static bool realtime;
+		static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		static double offset;
 		internal static string click;
 		internal static Vector2? clickAt;
 
 		public static void Print(string line) { log.Add(line); output(line); }
 
-		// Starts the player: a fresh world, then scene 0.
-		public static void Start()
+		// Starts the player: a fresh world, then scene 0 (or the scene named).
+		public static void Start(string scene = null)
 		{
 			Reset();
-			Scene.Load(0);
+			Scene.Load(scene ?? (object)0);
 		}
 
 		public static void Reset()
@@ -238,7 +242,16 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static void Frame() { Scene.Frame(); click = null; clickAt = null; }
+		public static void Frame()
+		{
+			if (realtime)
+			{
+				double ahead = Time.realtimeSinceStartup - offset - clock.Elapsed.TotalSeconds;
+				if (ahead > 0) System.Threading.Thread.Sleep((int)(ahead * 1000));
+				else if (ahead < -0.1 || ahead > 1) offset = Time.realtimeSinceStartup - clock.Elapsed.TotalSeconds;
+			}
+			Scene.Frame(); click = null; clickAt = null;
+		}
 		public static void Run(float seconds)
 		{
 			float end = Time.realtimeSinceStartup + seconds;

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test plays on a fresh data folder, with the score server stand-in on loopback behind http_proxy.
+public abstract class GameTest : IDisposable
+{
+	protected static ScoreServer server;
+	protected readonly string data;
+
+	static GameTest()
+	{
+		server = new ScoreServer(0);
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+		Host.scenes = Scenes.Names;
+		Host.build = Scenes.Build;
+		Host.output = line => { };
+	}
+
+	protected GameTest()
+	{
+		data = Path.Combine(Path.GetTempPath(), "zs-test-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", data);
+		AudioListener.pause = false;
+		AudioListener.volume = 1;
+		GameManager.isSoundOn = true;
+		GameManager.isMute = false;
+		LevelInfo.bulletCam = true;
+		LevelInfo.fps = false;
+		LevelInfo.sensitivity = 2.5f;
+		UnityEngine.Random.InitState(1);
+	}
+
+	public void Dispose()
+	{
+		Time.timeScale = 1;
+		Directory.Delete(data, true);
+	}
+
+	// Runs frames until the condition holds, failing after the given seconds of game time.
+	protected static void Until(Func<bool> condition, float seconds = 10f)
+	{
+		float end = Time.realtimeSinceStartup + seconds;
+		while (!condition())
+		{
+			Assert.True(Time.realtimeSinceStartup < end, "timed out");
+			Host.Frame();
+		}
+	}
+
+	protected static bool Shows(string text) { return Host.Screen.Any(s => s.Contains(text)); }
+	protected static GameObject Find(string name) { return Host.Objects.FirstOrDefault(g => g.name == name); }
+
+	// Turns the player to the object and fires the gun.
+	protected static void Shoot(string name)
+	{
+		GameObject.FindGameObjectWithTag("Player").transform.LookAt(Find(name).transform);
+		Host.Click("A");
+	}
+}
