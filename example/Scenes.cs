@@ -201,6 +201,197 @@ public static class Scenes
 		}
 	}
 
-	static void Tutorial() { }
-	static void Level(int n) { }
+	// A walking enemy: body box, head sphere, path agents and hit points.
+	static GameObject Walker(string name, float hitPoints, string tag)
+	{
+		GameObject z = Obj(name, tag: tag);
+		z.AddComponent<Animation>();
+		z.AddComponent<NavigationAgentComponent>();
+		Add<EnemyDamageReceiver>(z, e => e.hitPoints = hitPoints);
+		Add<Rigidbody>(z, r => r.isKinematic = true);
+		Add<BoxCollider>(z, b => { b.size = new Vector3(0.8f, 1.6f, 0.8f); b.center = new Vector3(0, 0.8f, 0); });
+		Collider<SphereCollider>(Obj("head", z, new Vector3(0, 1.8f, 0))).radius = 0.2f;
+		return z;
+	}
+
+	static GameObject Zombie(string name, float hitPoints)
+	{
+		GameObject z = Walker(name, hitPoints, "zombie");
+		z.AddComponent<ZombieBehaviour>();
+		z.AddComponent<FootprintComponent>();
+		Add<Interaction_Chase>(z, c => c.arrival = 0.8f);
+		z.AddComponent<ZombieChasingScript>();
+		return Prefab(z);
+	}
+
+	static void Creators(LevelInfo info, bool monsters)
+	{
+		GameObject grid = Obj("PathGrid", tag: "PathGridWithObstacles");
+		Add<PathManagerComponent>(grid, p => p.grid = grid.AddComponent<ObstacleGridComponent>());
+		Add<ZombieCreator>(Obj("ZombieCreator", pos: new Vector3(0, 0, 30)), c =>
+		{
+			c.createThis = new[] { Zombie("zombie", 100), Zombie("monster", 250) };
+			c.createThis[1].transform.localScale = new Vector3(2, 2, 2);
+			c.monsters = monsters; c.startDelay = 1; c.spawnCooloff = 3;
+		});
+	}
+
+	static void Civvies(LevelInfo info, bool patrol)
+	{
+		info.exits = new[] { new Vector3(12, 0, 25), new Vector3(-12, 0, 35), new Vector3(12, 0, 45) }
+			.Select((at, i) => Obj("exit" + i, pos: at)).ToArray();
+		info.civviesPatrol = patrol;
+		Add<CivvieCreator>(Obj("CivvieCreator", pos: new Vector3(-12, 0, 20)), c => c.civvies = new[] { "civvieman", "civviewoman" }.Select(n =>
+		{
+			GameObject v = Walker(n, 40, "civvie");
+			Add<CivvieRunAwayBehaviour>(v, b => { b.fleeAnimations = new[] { Anim("run"), Anim("Walk"), Anim("injuredWalk") }; b.dieAnimations = new[] { Anim("die") }; });
+			v.AddComponent<Interaction_Exit>();
+			return Prefab(v);
+		}).ToArray());
+	}
+
+	static void Range(LevelInfo info)
+	{
+		GameObject target = Obj("target");
+		target.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+		target.AddComponent<MeshRenderer>();
+		target.AddComponent<SphereCollider>();
+		target.AddComponent<HitTarget>();
+		Prefab(target);
+		GameObject range = Obj("Range");
+		Add<TargetManager>(range, t =>
+		{
+			t.rangeNumTargets = 10; t.rangeMaxTargets = 2;
+			t.slots = Enumerable.Range(0, 3).Select(i =>
+			{
+				GameObject slot = Obj("slot" + i, range, new Vector3(i * 8 - 8, 1, 15));
+				slot.transform.localScale = new Vector3(6, 2, 0.1f);
+				slot.AddComponent<MeshRenderer>();
+				Add<ShowTarget>(slot, st => st.prefabTarget = target);
+				return slot;
+			}).ToArray();
+		});
+	}
+
+	static void Tutorial()
+	{
+		GameObject player = Player(new Vector3(0, 1.5f, 0), false);
+		LevelInfo info = Manager(LevelInfo.LevelType.Survival, player, false);
+		info.headshotUnlock = false;
+		Obj("title").AddComponent<GUIText>().text = "TUTORIAL";
+		Add<Animation>(Obj("FatZombie", pos: new Vector3(0, 0, 12)), a => a.clip = Anim("idle"));
+		GameObject civvie = Obj("Civvie", pos: new Vector3(-5, 0, 10));
+		civvie.AddComponent<Animation>();
+		civvie.AddComponent<NavigationAgentComponent>();
+		Add<Interaction_Exit>(civvie, e => e.exit = Obj("exit", pos: new Vector3(5, 0, 30)));
+		GameObject g = Obj("Tutorial");
+		Add<AudioSource>(g, a => a.clip = Clip("click"));
+		string[] texts = { "Drag to look around.", "Tap Z to aim.", "Tap A to fire. The civvie runs!", "Tap W to change guns.", "Each level has its objectives.", "Good luck!" };
+		Add<global::Tutorial>(g, t =>
+		{
+			int n = texts.Length;
+			t.skin = skin; t.texts = texts; t.civvieRun = 2;
+			t.frozens = new bool[n]; t.skips = new bool[n];
+			t.nexts = texts.Select((x, i) => i < n - 1).ToArray();
+			t.aims = texts.Select((x, i) => i >= 1).ToArray();
+			t.fires = texts.Select((x, i) => i >= 2).ToArray();
+			t.selectWeapons = texts.Select((x, i) => i >= 3).ToArray();
+			t.objectives = texts.Select((x, i) => i >= 4).ToArray();
+			t.titles = texts.Select((x, i) => i == 0).ToArray();
+		});
+	}
+
+	// level0 shooting range, level1 kill zombies, level2 evacuate civvies, level3 countdown range,
+	// level4 zombie snipers, level5 survival with portals, level6 kill zombies among patrolling civvies.
+	static readonly LevelInfo.LevelType[] Types = {
+		LevelInfo.LevelType.ShootingRange, LevelInfo.LevelType.KillNumZombies, LevelInfo.LevelType.CivvieExit,
+		LevelInfo.LevelType.Countdown, LevelInfo.LevelType.KillNumZombies, LevelInfo.LevelType.Survival, LevelInfo.LevelType.KillNumZombies
+	};
+
+	static void Level(int n)
+	{
+		GameObject player = Player(new Vector3(0, 1.5f, 0), n != 5);
+		LevelInfo info = Manager(Types[n], player, false);
+		info.endTime = 60;
+		info.civviesToEvac = 3;
+		info.maxCivviesOnScreen = 2;
+		Add<ChopperMoves>(Obj("Chopper", pos: new Vector3(0, 10, 50)), c => c.target = Obj("chopperTarget", pos: new Vector3(0, 30, 80)).transform);
+		if (n == 0 || n == 3) Range(info);
+		if (n == 3) info.gameObject.AddComponent<SloMo>();
+		if (n == 1 || n == 2 || n == 6) Creators(info, n == 6);
+		if (n == 2 || n == 6) Civvies(info, n == 6);
+		if (n == 6) info.injuredCivvies = false;
+		if (n == 1) Level1();
+		if (n == 2) Add<CarColor>(Obj("car", pos: new Vector3(-4, 0, 8)), c => c.carColor = Color.red).gameObject.AddComponent<MeshRenderer>();
+		if (n == 4) Snipers(player);
+		if (n == 5) Level5(player);
+	}
+
+	static void Level1()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject crate = Obj("crate" + i, pos: new Vector3(i * 3 - 4.5f, 0.5f, 8));
+			crate.AddComponent<BoxCollider>();
+			crate.AddComponent<CrateSurprise>();
+		}
+		GameObject alarm = Obj("alarm", pos: new Vector3(0, 0.5f, 20));
+		Collider<BoxCollider>(alarm, true).size = new Vector3(20, 1, 1);
+		alarm.AddComponent<AudioSource>();
+		Add<ProximityAlarm>(alarm, a => { a.alarm = Clip("alarm"); a.cooloffSeconds = 5; });
+		GameObject box = Obj("soundbox", pos: new Vector3(0, 0.5f, 15));
+		Collider<BoxCollider>(box, true).size = new Vector3(20, 1, 1);
+		box.AddComponent<AudioSource>();
+		Add<SoundBox>(box, b => b.clips = new[] { Clip("groan1"), Clip("groan2") });
+		GameObject obstacle = Obj("obstacle", GameObject.Find("PathGrid"), new Vector3(5, 0.5f, 12));
+		obstacle.AddComponent<MeshRenderer>();
+		obstacle.AddComponent<BoxCollider>();
+		Add<ToggleFootprint>(obstacle, t => t.toggleTime = 3);
+	}
+
+	static void Snipers(GameObject player)
+	{
+		GameObject flare = Obj("flare");
+		Add<SniperFlareCollision>(flare, f => { f.target = player.transform; f.damage = 100; });
+		flare.AddComponent<Rigidbody>();
+		Collider<SphereCollider>(flare).radius = 0.2f;
+		GameObject position = Obj("sniperposition", pos: new Vector3(6, 0, 20));
+		Collider<SphereCollider>(position, true).radius = 0.3f;
+		position.AddComponent<SniperInPosition>();
+		GameObject sniper = Walker("sniper", 80, "zombie");
+		Add<ZombieSniperBehaviour>(sniper, b => { b.projectiles = new[] { Prefab(flare) }; b.aimSpread = 0.1f; b.walkSpeed = 0.2f; b.bulletSpeed = 30; });
+		Add<ZombieSniperCreator>(Obj("SniperCreator", pos: new Vector3(-6, 0, 30)), c => { c.createThis = new[] { Prefab(sniper) }; c.sniperPosition = position.transform; c.spawnCooloff = 3; });
+	}
+
+	static void Level5(GameObject player)
+	{
+		Add<PlayerFlyScript>(player, f => f.locations = Enumerable.Range(0, 3).Select(i => Obj("location" + i, pos: new Vector3(i * 10 - 10, 1.5f, 0)).transform).ToArray());
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject portal = Obj("portal" + i, pos: new Vector3(i * 20 - 10, 1.5f, 15));
+			portal.AddComponent<BoxCollider>();
+			portal.AddComponent<PlayerPortal>();
+			Obj("Flare", portal).AddComponent<ParticleSystem>();
+		}
+		GameObject civvie = Walker("CivvieFemale", 40, "civvie");
+		civvie.transform.position = new Vector3(0, 0, 12);
+		civvie.AddComponent<CivvieFemaleBehaviour>();
+		Add<Interaction_Random>(civvie, r => r.nodes = Enumerable.Range(0, 3).Select(i => Obj("node" + i, pos: new Vector3(i * 6 - 6, 0, 18))).ToArray());
+		Add<GUITexture>(Obj("flash"), g => g.texture = Tex("flash")).gameObject.AddComponent<RandomizeColor>();
+		GameObject hidden = Obj("hidden");
+		Obj("hiddenpart", hidden).AddComponent<MeshRenderer>();
+		Add<RemoveRenderers>(Obj("hider"), r => r.rendererParents = new[] { hidden });
+		GameObject building = Obj("building", pos: new Vector3(0, 0, 40));
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject part = Obj("part" + i, building, new Vector3(i * 2, 0, 0));
+			Add<MeshFilter>(part, f => f.mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.up, Vector3.right }, normals = new[] { Vector3.forward, Vector3.forward, Vector3.forward }, uv = new Vector2[3], triangles = new[] { 0, 1, 2 } });
+			part.AddComponent<MeshRenderer>();
+		}
+		Add<MeshMerger>(building, m => m.meshFilters = new MeshFilter[0]);
+		Add<PauseButton>(Obj("pausebutton"), p => { p.guiSkin = skin; p.fontLarge = new Font { name = "large" }; p.fontSmall = new Font { name = "small" }; });
+		Obj("multitouch").AddComponent<TestMulti>();
+		Obj("test").AddComponent<Test>();
+		Obj("network").AddComponent<NewBehaviourScript>();
+	}
 }

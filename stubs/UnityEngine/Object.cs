@@ -205,6 +205,9 @@ namespace UnityEngine
 		public void SendMessage(string method, object value, SendMessageOptions options) { Scene.Send(new[] { this }, method, value, options); }
 		public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
+		// Unity's compiler takes only the integer literal 0 as an enum value: a float zero, as in
+		// BroadcastMessage("Speed", 0.0f), stays the message's value.
+		public void BroadcastMessage(string method, float value) { BroadcastMessage(method, (object)value); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options)
 		{
@@ -263,6 +266,7 @@ namespace UnityEngine
 		public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
 		public void BroadcastMessage(string method) { gameObject.BroadcastMessage(method); }
 		public void BroadcastMessage(string method, object value) { gameObject.BroadcastMessage(method, value); }
+		public void BroadcastMessage(string method, float value) { gameObject.BroadcastMessage(method, value); }
 		public void BroadcastMessage(string method, SendMessageOptions options) { gameObject.BroadcastMessage(method, options); }
 		public void BroadcastMessage(string method, object value, SendMessageOptions options) { gameObject.BroadcastMessage(method, value, options); }
 		public void SendMessageUpwards(string method) { gameObject.SendMessageUpwards(method, null, SendMessageOptions.RequireReceiver); }
