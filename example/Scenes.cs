@@ -8,7 +8,7 @@ public static class Scenes
 {
 	public static readonly string[] Names = {
 		"init", "mainmenu", "level0", "level1", "level2", "level3", "level4", "level5", "level6",
-		"tutorial", "cutscene", "info", "menu1", "menu2", "menu3"
+		"tutorial", "cutscene", "info", "menu1", "menu2", "menu3", "loading"
 	};
 	static readonly string[] SettingTextures = { "play", "pause", "soundoff", "soundon", "info", "star", "exit", "back", "restart", "settings", "logo", "badge" };
 	public static readonly string[] GunNames = { "Pistol", "Shotgun", "Rifle", "Sniper", "AK47" };
@@ -27,6 +27,7 @@ public static class Scenes
 			case "menu1": Obj("Menu").AddComponent<MainMenuScript>().skin = skin; break;
 			case "menu2": Obj("Menu").AddComponent<GUITest>(); break;
 			case "menu3": Menu3(); break;
+			case "loading": Add<Cutscene>(Obj("Loading"), c => { c.skin = skin; c.title = "Level 0"; c.instructions = "Shoot the targets"; c.scene = "level0"; }); break;
 			default: Level(int.Parse(name.Substring(5))); break;
 		}
 	}
@@ -183,6 +184,8 @@ public static class Scenes
 		g.AddComponent<AudioSource>();
 		g.AddComponent<EscapePressed>();
 		Add<InfoBackButton>(g, b => { b.skin = skin; b.button = Clip("button"); b.txtMain = "A zombie sniper game"; });
+		Add<SettingManager>(Obj("SettingManager"), m => { m.skin = skin; m.bar = Tex("bar"); m.textures = new[] { "closed", "open", "store", "home", "soundon", "soundoff", "restart" }.Select(t => (Texture)Tex(t)).ToList(); });
+		Add<WebManager>(Obj("WebManager"), m => { m.skin = skin; m.bar = Tex("bar"); m.textures = new[] { "links", "facebook", "twitter" }.Select(t => (Texture)Tex(t)).ToList(); m.ScreenpointToAlign = WebManager.AlignmentScreenpoint.TopRight; });
 	}
 
 	static void Menu3()
@@ -315,6 +318,7 @@ public static class Scenes
 		info.endTime = 60;
 		info.civviesToEvac = 3;
 		info.maxCivviesOnScreen = 2;
+		Obj("mainlight", tag: "mainlight").AddComponent<Light>();
 		Add<ChopperMoves>(Obj("Chopper", pos: new Vector3(0, 10, 50)), c => c.target = Obj("chopperTarget", pos: new Vector3(0, 30, 80)).transform);
 		if (n == 0 || n == 3) Range(info);
 		if (n == 3) info.gameObject.AddComponent<SloMo>();

@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
 	{
 		data = Path.Combine(Path.GetTempPath(), "zs-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", data);
+		Host.Reset();
 		AudioListener.pause = false;
 		AudioListener.volume = 1;
 		GameManager.isSoundOn = true;
@@ -39,6 +40,20 @@ public abstract class GameTest : IDisposable
 	{
 		Time.timeScale = 1;
 		Directory.Delete(data, true);
+	}
+
+	// Starts the player on the scene with the prefs given, as saved by an earlier run.
+	protected static void Start(string scene, params object[] prefs)
+	{
+		for (int i = 0; i < prefs.Length; i += 2)
+		{
+			if (prefs[i + 1] is int) PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+			else if (prefs[i + 1] is float) PlayerPrefs.SetFloat((string)prefs[i], (float)prefs[i + 1]);
+			else PlayerPrefs.SetString((string)prefs[i], (string)prefs[i + 1]);
+		}
+		PlayerPrefs.Save();
+		Host.Start(scene);
+		Host.Frame();
 	}
 
 	// Runs frames until the condition holds, failing after the given seconds of game time.
