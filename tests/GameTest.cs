@@ -67,6 +67,18 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	// Runs frames until the condition holds, failing after the given seconds of wall time: for network answers.
+	protected static void UntilAnswered(Func<bool> condition, int seconds = 10)
+	{
+		var watch = System.Diagnostics.Stopwatch.StartNew();
+		while (!condition())
+		{
+			Assert.True(watch.Elapsed.TotalSeconds < seconds, "no answer");
+			Host.Frame();
+			System.Threading.Thread.Sleep(1);
+		}
+	}
+
 	protected static bool Shows(string text) { return Host.Screen.Any(s => s.Contains(text)); }
 	protected static GameObject Find(string name) { return Host.Objects.FirstOrDefault(g => g.name == name); }
 
