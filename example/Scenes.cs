@@ -213,7 +213,10 @@ public static class Scenes
 		Add<EnemyDamageReceiver>(z, e => e.hitPoints = hitPoints);
 		Add<Rigidbody>(z, r => r.isKinematic = true);
 		Add<BoxCollider>(z, b => { b.size = new Vector3(0.8f, 1.6f, 0.8f); b.center = new Vector3(0, 0.8f, 0); });
-		Collider<SphereCollider>(Obj("head", z, new Vector3(0, 1.8f, 0))).radius = 0.2f;
+		z.AddComponent<UseEffects>();
+		GameObject head = Obj("head", z, new Vector3(0, 1.8f, 0));
+		Collider<SphereCollider>(head).radius = 0.2f;
+		Add<UseEffects>(head, u => u.setIndex = 1);
 		return z;
 	}
 
@@ -369,6 +372,7 @@ public static class Scenes
 
 	static void Level5(GameObject player)
 	{
+		player.audio.clip = Clip("fly");
 		Add<PlayerFlyScript>(player, f => f.locations = Enumerable.Range(0, 3).Select(i => Obj("location" + i, pos: new Vector3(i * 10 - 10, 1.5f, 0)).transform).ToArray());
 		for (int i = 0; i < 2; i++)
 		{

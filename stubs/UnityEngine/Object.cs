@@ -58,6 +58,7 @@ namespace UnityEngine
 		{
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(original, null, map);
+			copy.name = original.name + "(Clone)";
 			foreach (var pair in map.ToList())
 			{
 				if (!(pair.Key is Component) || pair.Key is Transform) continue;
