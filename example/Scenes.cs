@@ -292,12 +292,12 @@ public static class Scenes
 		Add<Interaction_Exit>(civvie, e => e.exit = Obj("exit", pos: new Vector3(5, 0, 30)));
 		GameObject g = Obj("Tutorial");
 		Add<AudioSource>(g, a => a.clip = Clip("click"));
-		string[] texts = { "Drag to look around.", "Tap Z to aim.", "Tap A to fire. The civvie runs!", "Tap W to change guns.", "Each level has its objectives.", "Good luck!" };
+		string[] texts = { "Welcome to the training ground.", "Drag to look around. Tap Z to aim.", "Tap A to fire. The civvie runs!", "Tap W to change guns.", "Each level has its objectives.", "Good luck!" };
 		Add<global::Tutorial>(g, t =>
 		{
 			int n = texts.Length;
 			t.skin = skin; t.texts = texts; t.civvieRun = 2;
-			t.frozens = new bool[n]; t.skips = new bool[n];
+			t.frozens = texts.Select((x, i) => i == 0).ToArray(); t.skips = new bool[n];
 			t.nexts = texts.Select((x, i) => i < n - 1).ToArray();
 			t.aims = texts.Select((x, i) => i >= 1).ToArray();
 			t.fires = texts.Select((x, i) => i >= 2).ToArray();
@@ -367,7 +367,7 @@ public static class Scenes
 		position.AddComponent<SniperInPosition>();
 		GameObject sniper = Walker("sniper", 80, "zombie");
 		Add<ZombieSniperBehaviour>(sniper, b => { b.projectiles = new[] { Prefab(flare) }; b.aimSpread = 0.1f; b.walkSpeed = 0.2f; b.bulletSpeed = 30; });
-		Add<ZombieSniperCreator>(Obj("SniperCreator", pos: new Vector3(-6, 0, 30)), c => { c.createThis = new[] { Prefab(sniper) }; c.sniperPosition = position.transform; c.spawnCooloff = 3; });
+		Add<ZombieSniperCreator>(Obj("SniperCreator", pos: new Vector3(-6, 0, 30)), c => { c.createThis = new[] { Prefab(sniper) }; c.sniperPosition = position.transform; c.spawnCooloff = 3; c.scanFrequency = 2; });
 	}
 
 	static void Level5(GameObject player)
