@@ -119,8 +119,8 @@ public static class Scenes
 		{
 			Collider<SphereCollider>(p, true).radius = 0.6f;
 			Add<PlayerBehaviour>(p, b => { b.deathSpray = Prefab(Obj("deathspray")); b.deathSounds = new[] { Clip("death") }; });
-			Obj("crosshair", p);
 		}
+		Obj("crosshair", p);
 		return p;
 	}
 

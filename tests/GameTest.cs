@@ -39,7 +39,7 @@ public abstract class GameTest : IDisposable
 	public void Dispose()
 	{
 		Time.timeScale = 1;
-		Directory.Delete(data, true);
+		if (Directory.Exists(data)) Directory.Delete(data, true);
 	}
 
 	// Starts the player on the scene with the prefs given, as saved by an earlier run.
