@@ -60,6 +60,7 @@ public class CutsceneTest : GameTest
 		AdBanner.Show(true);
 		TouchGun(2);
 		Host.Click("GO");
+		Assert.True(Shows("LOADING") && Shows("Aim for the head") && !Shows("[GO]"));
 		Assert.Equal("0,2", PlayerPrefs.GetString("gunsforlevel"));
 		Assert.False(AdBanner.showing);
 		Assert.Equal("level2", Application.loadedLevelName);

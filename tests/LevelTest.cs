@@ -102,6 +102,18 @@ public class LevelTest : GameTest
 	}
 
 	[Fact]
+	public void OldHeadshotsFadeFromTheBar()
+	{
+		Start("level1", "playing", "1");
+		GameObject manager = Find("Manager");
+		manager.SendMessage("Headshot", new HeadshotInfo { time = Time.time - 50f });
+		manager.SendMessage("Headshot", new HeadshotInfo { time = Time.time - 37.5f });
+		manager.SendMessage("Headshot", new HeadshotInfo { time = Time.time - 10f, headshotMultiplier = 2f });
+		Host.Frame();
+		Assert.Equal(50f, Info.headshotScore, 0);
+	}
+
+	[Fact]
 	public void ASurpriseCrateGivesItsSurpriseOnceThenGoes()
 	{
 		Start("level1", "playing", "1");

@@ -143,9 +143,14 @@ namespace UnityEngine
 				r.www = null; r.inner = null;
 				Step(r);
 			}
-			GUI.Begin();
-			foreach (MonoBehaviour b in Behaviours())
-				if (Alive(b)) { GUI.depth = 0; Call(b, "OnGUI"); }
+			// OnGUI runs for the input event, then for the repaint, whose drawing is what the screen shows.
+			for (int pass = 0; pass < 2; pass++)
+			{
+				GUI.Begin();
+				foreach (MonoBehaviour b in Behaviours())
+					if (Alive(b)) { GUI.depth = 0; Call(b, "OnGUI"); }
+				Host.click = null; Host.clickAt = null;
+			}
 			GUI.End();
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();
