@@ -89,7 +89,6 @@ namespace UnityEngine
 		public bool Play() { playing = clip != null ? clip.name : playing ?? ""; return true; }
 		public bool Play(string name) { playing = this[name].name; return true; }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { playing = null; }
 	}
 

@@ -190,7 +190,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().Where(c => !c.destroyed).ToArray(); }
 		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
@@ -234,7 +233,6 @@ namespace UnityEngine
 			return Scene.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return Scene.Live().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Scene.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -312,7 +310,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool awoken, started;
-		public bool useGUILayout = true;
 
 		public void Invoke(string method, float time) { InvokeRepeating(method, time, -1f); }
 		public void InvokeRepeating(string method, float time, float repeatRate)
@@ -323,7 +320,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Scene.timers.RemoveAll(t => t.owner == (object)this); }
 		public void CancelInvoke(string method) { Scene.timers.RemoveAll(t => t.owner == (object)this && t.method == method); }
-		public bool IsInvoking(string method) { return Scene.timers.Any(t => t.owner == (object)this && t.method == method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -332,7 +328,6 @@ namespace UnityEngine
 			Scene.Step(Scene.routines[Scene.routines.Count - 1]);
 			return c;
 		}
-		public void StopAllCoroutines() { Scene.routines.RemoveAll(r => r.owner == this); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -61,10 +61,10 @@ namespace UnityEngine
 		}
 
 		// Calls a method by name, private too: one taking the value where it fits, else one without a parameter.
-		internal static bool Call(MonoBehaviour b, string name, object value = null, bool withValue = false)
+		internal static bool Call(MonoBehaviour b, string name, object value = null)
 		{
 			MethodInfo[] ms = Methods(b.GetType(), name);
-			MethodInfo m = withValue ? ms.FirstOrDefault(x => x.GetParameters().Length == 1 && (value == null ? !x.GetParameters()[0].ParameterType.IsValueType : x.GetParameters()[0].ParameterType.IsInstanceOfType(value))) : null;
+			MethodInfo m = value != null ? ms.FirstOrDefault(x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(value)) : null;
 			object[] args = m != null ? new[] { value } : null;
 			if (m == null) m = ms.FirstOrDefault(x => x.GetParameters().Length == 0);
 			if (m == null) return false;
@@ -82,7 +82,7 @@ namespace UnityEngine
 			bool received = false;
 			foreach (GameObject g in targets.ToList())
 				foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
-					if (!b.destroyed && Call(b, method, value, value != null)) received = true;
+					if (!b.destroyed && Call(b, method, value)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
 		}
@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		internal static void Broadcast(string method, object value)
 		{
-			foreach (MonoBehaviour b in Behaviours()) Call(b, method, value, value != null);
+			foreach (MonoBehaviour b in Behaviours()) Call(b, method, value);
 		}
 
 		internal static void Step(Routine r)

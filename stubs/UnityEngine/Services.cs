@@ -50,7 +50,6 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static Touch[] touches = new Touch[0];
-		public static int touchCount { get { return touches.Length; } }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 	}
 
