@@ -233,7 +233,8 @@ public static class Scenes
 	static void Creators(LevelInfo info, bool monsters)
 	{
 		GameObject grid = Obj("PathGrid", tag: "PathGridWithObstacles");
-		Add<PathManagerComponent>(grid, p => p.grid = grid.AddComponent<ObstacleGridComponent>());
+		grid.AddComponent<PathManagerComponent>();
+		grid.AddComponent<ObstacleGridComponent>();
 		Add<ZombieCreator>(Obj("ZombieCreator", pos: new Vector3(0, 0, 30)), c =>
 		{
 			c.createThis = new[] { Zombie("zombie", 100), Zombie("monster", 250) };

@@ -1,8 +1,5 @@
-// Stand-in for SimpleAI: the cells an object stands on, read from its collider.
+// Stand-in for SimpleAI: the cells an object stands on. Nothing here reads them: agents steer straight.
 using UnityEngine;
 
 public class FootprintComponent : MonoBehaviour {
-	public Bounds Footprint {
-		get { return collider != null ? collider.bounds : new Bounds(transform.position, Vector3.zero); }
-	}
 }
