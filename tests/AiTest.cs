@@ -4,8 +4,6 @@ using Xunit;
 
 public class AiTest : GameTest
 {
-	static LevelInfo Info { get { return Find("Manager").GetComponent<LevelInfo>(); } }
-
 	// Builds the level as played from the menu, with one of its objects switched off before it starts.
 	static void StartWithout(string scene, string off)
 	{
@@ -13,12 +11,6 @@ public class AiTest : GameTest
 		PlayerPrefs.Save();
 		Host.Start(scene);
 		if (off != null) Find(off).SetActive(false);
-	}
-
-	static GameObject Spawned(params string[] names)
-	{
-		Until(() => names.Any(n => Find(n) != null), 20f);
-		return names.Select(Find).First(g => g != null);
 	}
 
 	[Fact]
@@ -52,7 +44,7 @@ public class AiTest : GameTest
 	public void AZombieWalksChangesStateAttacksAndIsNotHitWhileCrawling()
 	{
 		Start("level1", "playing", "1");
-		GameObject zombie = Spawned("zombie(Clone)");
+		GameObject zombie = Spawned(20f, "zombie(Clone)");
 		Host.Frame();
 		Assert.True(zombie.animation.IsPlaying("zwalk"));
 		ZombieBehaviour behaviour = zombie.GetComponent<ZombieBehaviour>();
@@ -73,7 +65,7 @@ public class AiTest : GameTest
 	public void AZombieThatReachesThePlayerKillsIt()
 	{
 		Start("level1", "playing", "1");
-		GameObject zombie = Spawned("zombie(Clone)");
+		GameObject zombie = Spawned(20f, "zombie(Clone)");
 		Vector3 player = Find("Player").transform.position;
 		float start = Vector3.Distance(zombie.transform.position, player);
 		Host.Run(3f);
@@ -90,7 +82,7 @@ public class AiTest : GameTest
 	public void CivviesFleeToAnExitAndAreCountedThere()
 	{
 		StartWithout("level2", "ZombieCreator");
-		GameObject civvie = Spawned("civvieman(Clone)", "civviewoman(Clone)");
+		GameObject civvie = Spawned(20f, "civvieman(Clone)", "civviewoman(Clone)");
 		GameObject exit = civvie.GetComponent<Interaction_Exit>().exit;
 		Assert.Contains(exit, Info.exits);
 		Assert.NotSame(Info.exits.OrderBy(e => Vector3.Distance(e.transform.position, civvie.transform.position)).First(), exit);
@@ -107,7 +99,7 @@ public class AiTest : GameTest
 	public void AnAttackedCivvieDiesAndFailsTheLevel()
 	{
 		StartWithout("level2", "ZombieCreator");
-		GameObject civvie = Spawned("civvieman(Clone)", "civviewoman(Clone)");
+		GameObject civvie = Spawned(20f, "civvieman(Clone)", "civviewoman(Clone)");
 		civvie.SendMessage("Attacked");
 		Host.Frame();
 		Assert.False(Info.dead);
@@ -122,7 +114,7 @@ public class AiTest : GameTest
 	public void PatrollingCivviesRestAtAnExitThenHeadToAnother()
 	{
 		StartWithout("level6", "ZombieCreator");
-		GameObject civvie = Spawned("civvieman(Clone)", "civviewoman(Clone)");
+		GameObject civvie = Spawned(20f, "civvieman(Clone)", "civviewoman(Clone)");
 		Host.Run(1f);
 		Assert.False(civvie.animation.IsPlaying("injuredWalk"));
 		GameObject exit = civvie.GetComponent<Interaction_Exit>().exit;
@@ -153,7 +145,7 @@ public class AiTest : GameTest
 	public void ASniperTakesItsPositionAndShootsAFlareThatKillsThePlayer()
 	{
 		Start("level4", "playing", "4");
-		GameObject sniper = Spawned("sniper(Clone)");
+		GameObject sniper = Spawned(20f, "sniper(Clone)");
 		ZombieSniperBehaviour behaviour = sniper.GetComponent<ZombieSniperBehaviour>();
 		Until(() => behaviour.currentState != ZombieSniperBehaviour.State.MOVING, 40f);
 		Until(() => Find("flare(Clone)") != null, 30f);
@@ -162,7 +154,7 @@ public class AiTest : GameTest
 		Assert.Empty(Host.errors);
 
 		Start("level4", "playing", "4");
-		Spawned("sniper(Clone)");
+		Spawned(20f, "sniper(Clone)");
 		Shoot("sniper(Clone)");
 		Shoot("sniper(Clone)");
 		Assert.Equal(1, Info.killed);

@@ -79,6 +79,15 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	protected static LevelInfo Info { get { return Find("Manager").GetComponent<LevelInfo>(); } }
+
+	// Runs frames until an object of one of the names is in the scene, and gives it.
+	protected static GameObject Spawned(float seconds, params string[] names)
+	{
+		Until(() => names.Any(n => Find(n) != null), seconds);
+		return names.Select(Find).First(g => g != null);
+	}
+
 	protected static bool Shows(string text) { return Host.Screen.Any(s => s.Contains(text)); }
 	protected static GameObject Find(string name) { return Host.Objects.FirstOrDefault(g => g.name == name); }
 

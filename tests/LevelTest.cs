@@ -4,14 +4,7 @@ using Xunit;
 
 public class LevelTest : GameTest
 {
-	static LevelInfo Info { get { return Find("Manager").GetComponent<LevelInfo>(); } }
 	static Camera MainCam { get { return PlayerWeapons.mainCam.camera; } }
-
-	static GameObject Spawned(string name, float seconds = 15f)
-	{
-		Until(() => Find(name) != null, seconds);
-		return Find(name);
-	}
 
 	[Fact]
 	public void LevelStartAttachesTheChosenGunsAndUnfreezesThePlayer()
@@ -40,7 +33,7 @@ public class LevelTest : GameTest
 	{
 		LevelInfo.bulletCam = false;
 		Start("level1", "playing", "1");
-		GameObject zombie = Spawned("zombie(Clone)");
+		GameObject zombie = Spawned(15f, "zombie(Clone)");
 		Shoot("zombie(Clone)");
 		Assert.Equal(1, GunScript.bullets);
 		Host.Frame();
@@ -65,7 +58,7 @@ public class LevelTest : GameTest
 	public void TheBulletCamFollowsAKillingHeadshotThenRestoresTheView()
 	{
 		Start("level1", "playing", "1", "gunsforlevel", "3");
-		GameObject zombie = Spawned("zombie(Clone)");
+		GameObject zombie = Spawned(15f, "zombie(Clone)");
 		Shoot("head");
 		Assert.Equal(0.0005f, Time.timeScale);
 		Assert.False(MainCam.enabled);
@@ -186,13 +179,13 @@ public class LevelTest : GameTest
 		Start("level0", "playing", "0");
 		Assert.Equal(10, Info.toKill);
 		Assert.True(Shows("0/10"));
-		GameObject target = Spawned("target(Clone)", 3f);
+		GameObject target = Spawned(3f, "target(Clone)");
 		Shoot("target(Clone)");
 		Assert.Equal(1, Info.killed);
 		Assert.Equal(1, Info.headshots);
 		Host.Frame();
 		Assert.True(target == null);
-		Spawned("target(Clone)", 3f);
+		Spawned(3f, "target(Clone)");
 		Until(() => Info.killed == 0, 30f);
 	}
 
