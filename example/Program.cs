@@ -45,8 +45,8 @@ public static class Program
 			case "press": n = Numbers(arg); Host.ClickAt(n[0], n[1]); break;
 			case "tap":
 				n = Numbers(arg);
-				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Began, tapCount = 1 } });
-				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Ended, tapCount = 1 } });
+				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Began } });
+				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Ended } });
 				break;
 			case "drag":
 				n = Numbers(arg);

@@ -71,6 +71,7 @@ public class AiTest : GameTest
 		Host.Run(3f);
 		Assert.True(Vector3.Distance(zombie.transform.position, player) < start);
 		Until(() => Info.dead, 60f);
+		Until(() => Host.log.Contains("log: attacked"));
 		Assert.Contains("death", Host.sounds);
 		Assert.NotNull(Find("deathspray(Clone)"));
 		Host.Run(3f);

@@ -202,6 +202,12 @@ public class LevelTest : GameTest
 		Assert.Contains("fly", Host.sounds);
 		Assert.True(Find("portal1").transform.Find("Flare").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(60f, MainCam.fieldOfView);
+
+		Host.Click("Z");
+		Shoot("portal0");
+		Assert.Equal(Find("portal0").transform.position, player.position);
+		Assert.Equal(2, Host.sounds.Count(s => s == "fly"));
+		Assert.Equal(60f, MainCam.fieldOfView);
 	}
 
 	[Fact]

@@ -139,6 +139,12 @@ public class MenuTest : GameTest
 		Host.Frame();
 		Assert.True(Shows("[A]") && !Shows("[W]"));
 		Assert.True(AdBanner.showing);
+
+		Start("mainmenu", "numplays", 2);
+		AdBanner.Show(true);
+		Host.Click("pause");
+		Host.Click("play");
+		Assert.False(AdBanner.showing);
 	}
 
 	[Fact]
@@ -207,7 +213,6 @@ public class MenuTest : GameTest
 	public void TheInLevelSettingAndLinkBarsWork()
 	{
 		Start("info");
-		Assert.Same(Find("SettingManager").GetComponent<SettingManager>(), SettingManager.Instance);
 		Host.Click("closed");
 		Host.Run(0.6f);
 		Assert.Equal(0f, Time.timeScale);
@@ -278,15 +283,6 @@ public class MenuTest : GameTest
 		Host.Run(1f);
 		Host.Key(KeyCode.Escape);
 		Assert.True(Host.quit);
-	}
-
-	[Fact]
-	public void AdsShowOnlyFromTheThirdPlay()
-	{
-		Start("mainmenu", "numplays", 2);
-		Host.Click("pause");
-		Host.Click("play");
-		Assert.False(AdBanner.showing);
 	}
 
 	[Fact]

@@ -36,11 +36,13 @@ public class TutorialTest : GameTest
 		Host.Frame();
 		Assert.True(Shows("Good luck!") && Shows("Pistol shots"));
 		Assert.False(Shows("[Next]"));
-		Host.Run(10f);
+		Host.Run(15f);
 		Assert.False(Shows("Good luck!"));
+		Assert.True(Vector3.Distance(Find("Civvie").transform.position, Find("exit").transform.position) < 1f);
 		Host.Click("Skip");
 		Host.Frame();
 		Assert.Equal("mainmenu", Application.loadedLevelName);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -50,7 +52,7 @@ public class TutorialTest : GameTest
 		Animation zombie = Find("FatZombie").animation;
 		Until(() => zombie.IsPlaying("attack1"), 120f);
 		Host.Run(0.6f);
-		Assert.True(zombie.IsPlaying("idle") || zombie.IsPlaying("attack1"));
+		Assert.True(zombie.IsPlaying("idle"));
 
 		Find("Manager").SendMessage("CivvieDown", Find("FatZombie").transform);
 		Host.Frame();

@@ -2,10 +2,7 @@
 using UnityEngine;
 
 public class FlurryAgent {
-	public bool inSession;
-
 	public void onStartSession (string apiKey) {
-		inSession = true;
 		Debug.Log("flurry: start session");
 	}
 
@@ -14,7 +11,6 @@ public class FlurryAgent {
 	}
 
 	public void onEndSession () {
-		inSession = false;
 		Debug.Log("flurry: end session");
 	}
 

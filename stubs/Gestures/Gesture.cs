@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 public class DragInfo {
-	public Vector2 pos;
 	public Vector2 delta;
 }
 
@@ -23,7 +22,7 @@ public class Gesture : MonoBehaviour {
 				dragged = false;
 			} else if (t.phase == TouchPhase.Moved) {
 				dragged = true;
-				if (onDraggingE != null) onDraggingE(new DragInfo { pos = t.position, delta = t.deltaPosition });
+				if (onDraggingE != null) onDraggingE(new DragInfo { delta = t.deltaPosition });
 			} else if (t.phase == TouchPhase.Ended) {
 				if (dragged) {
 					if (onDraggingEndE != null) onDraggingEndE(t.position);

@@ -5,20 +5,16 @@ using UnityEngine;
 
 namespace com.platoevolved.inappbilling {
 	public class UnityAndroidInterface {
-		public static bool started;
-
 		static void Answer (string method, string message) {
 			GameObject receiver = GameObject.Find("UnityGameObjectReceiver");
 			if (receiver != null) receiver.SendMessage(method, message);
 		}
 
 		public static void StartInAppBilling (string publicKey) {
-			started = true;
 			Answer("OnBillingSupported", "RESULT_OK");
 		}
 
 		public static void StopInAppBilling () {
-			started = false;
 		}
 
 		public static void PurchaseItem (string productId) {

@@ -15,7 +15,10 @@ public class Interaction_Chase : MonoBehaviour {
 	void Update () {
 		if (chase == null) return;
 		PathAgentComponent agent = GetComponent<PathAgentComponent>();
-		if (Vector3.Distance(transform.position, chase.transform.position) <= arrival) {
+		// The reach is measured on the ground plane, as the path agents move.
+		Vector3 to = chase.transform.position - transform.position;
+		to.y = 0;
+		if (to.magnitude <= arrival) {
 			if (agent != null) agent.CancelActiveRequest();
 			if (Time.time >= lastAttack + attackEvery) {
 				lastAttack = Time.time;

@@ -116,7 +116,6 @@ namespace UnityEngine
 			else Scene.timers.Add(new Scene.Timer { due = Time.time + t, action = () => Scene.destroyQueue.Add(obj) });
 		}
 		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -191,7 +190,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
-		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().Where(c => !c.destroyed).ToArray(); }
 		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public Component[] GetComponentsInChildren(Type type)
 		{
@@ -258,10 +256,10 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
 
 		public void SendMessage(string method) { gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
+		public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { gameObject.SendMessage(method, value, options); }
 		public void BroadcastMessage(string method) { gameObject.BroadcastMessage(method); }
 		public void BroadcastMessage(string method, object value) { gameObject.BroadcastMessage(method, value); }
@@ -318,7 +316,6 @@ namespace UnityEngine
 			timer.action = () => Scene.Call(this, method);
 			Scene.timers.Add(timer);
 		}
-		public void CancelInvoke() { Scene.timers.RemoveAll(t => t.owner == (object)this); }
 		public void CancelInvoke(string method) { Scene.timers.RemoveAll(t => t.owner == (object)this && t.method == method); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)

@@ -31,9 +31,9 @@ namespace UnityEngine
 			Vector3 c = bounds.center, oc = ray.origin - c;
 			float r = WorldRadius, b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
 			distance = 0; normal = Vector3.up;
-			if (disc < 0) return false;
-			float s = Mathf.Sqrt(disc);
-			distance = -b - s >= 0 ? -b - s : -b + s;
+			// A ray that starts inside the sphere doesn't hit it.
+			if (disc < 0 || q <= 0) return false;
+			distance = -b - Mathf.Sqrt(disc);
 			if (distance < 0) return false;
 			normal = (ray.GetPoint(distance) - c).normalized;
 			return true;
@@ -69,8 +69,10 @@ namespace UnityEngine
 				tmax = Math.Min(tmax, t2);
 				if (tmin > tmax) return false;
 			}
+			// A ray that starts inside the box doesn't hit it.
+			if (axis < 0) return false;
 			distance = tmin;
-			if (axis >= 0) normal = (axis == 0 ? Vector3.right : axis == 1 ? Vector3.up : Vector3.forward) * -Math.Sign(d[axis]);
+			normal = (axis == 0 ? Vector3.right : axis == 1 ? Vector3.up : Vector3.forward) * -Math.Sign(d[axis]);
 			return true;
 		}
 	}

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public int fingerId;
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public static class Input
@@ -149,11 +148,9 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> task;
-		public string url { get; private set; }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			task = Task.Run(async () =>
 			{
 				HttpResponseMessage r = await client.GetAsync(url);
