@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string Help = "input: wait SECONDS | click TEXT | press X Y (GUI point, top left) | tap X Y | drag X Y DX DY (screen points, bottom left) | look NAME | fire | aim | back | load SCENE | pause | resume | quit";
+	const string Help = "input: wait SECONDS | click TEXT | press X Y (GUI point, top left) | tap X Y [X Y ...] | drag X Y DX DY (screen points, bottom left) | look NAME | fire | aim | back | pick LEADERBOARD | load SCENE | pause | resume | quit";
 
 	public static void Main()
 	{
@@ -33,6 +33,12 @@ public static class Program
 		return s.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
 	}
 
+	// A finger for each X Y pair, all touching in the same frame.
+	static Touch[] Fingers(float[] n, TouchPhase phase)
+	{
+		return Enumerable.Range(0, n.Length / 2).Select(i => new Touch { fingerId = i, position = new Vector2(n[2 * i], n[2 * i + 1]), phase = phase }).ToArray();
+	}
+
 	public static void Command(string verb, string arg)
 	{
 		float[] n;
@@ -45,8 +51,8 @@ public static class Program
 			case "press": n = Numbers(arg); Host.ClickAt(n[0], n[1]); break;
 			case "tap":
 				n = Numbers(arg);
-				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Began } });
-				Host.Touch(new[] { new Touch { position = new Vector2(n[0], n[1]), phase = TouchPhase.Ended } });
+				Host.Touch(Fingers(n, TouchPhase.Began));
+				Host.Touch(Fingers(n, TouchPhase.Ended));
 				break;
 			case "drag":
 				n = Numbers(arg);
@@ -63,6 +69,7 @@ public static class Program
 				Host.Frame();
 				break;
 			case "back": Host.Key(KeyCode.Escape); break;
+			case "pick": Leaderboard.Pick(arg); Host.Frame(); break;
 			case "load": Application.LoadLevel(arg); Host.Frame(); break;
 			case "pause": Host.Pause(true); break;
 			case "resume": Host.Pause(false); break;

@@ -230,12 +230,12 @@ public static class Scenes
 		return Prefab(z);
 	}
 
-	static void Creators(LevelInfo info, bool monsters)
+	static void Creators(LevelInfo info, bool monsters, Vector3 at)
 	{
 		GameObject grid = Obj("PathGrid", tag: "PathGridWithObstacles");
 		grid.AddComponent<PathManagerComponent>();
 		grid.AddComponent<ObstacleGridComponent>();
-		Add<ZombieCreator>(Obj("ZombieCreator", pos: new Vector3(0, 0, 30)), c =>
+		Add<ZombieCreator>(Obj("ZombieCreator", pos: at), c =>
 		{
 			c.createThis = new[] { Zombie("zombie", 100), Zombie("monster", 250) };
 			c.createThis[1].transform.localScale = new Vector3(2, 2, 2);
@@ -245,7 +245,10 @@ public static class Scenes
 
 	static void Civvies(LevelInfo info, bool patrol)
 	{
-		info.exits = new[] { new Vector3(12, 0, 25), new Vector3(-12, 0, 35), new Vector3(12, 0, 45) }
+		// Fleeing civvies run away from level 2's zombies to an exit 17 or 18 m off (GetExit never picks the
+		// nearest); patrolling ones cross the field between exits.
+		info.exits = (patrol ? new[] { new Vector3(12, 0, 25), new Vector3(-12, 0, 35), new Vector3(12, 0, 45) }
+			: new[] { new Vector3(-30, 0, 24), new Vector3(-16, 0, 26), new Vector3(-24, 0, 8) })
 			.Select((at, i) => Obj("exit" + i, pos: at)).ToArray();
 		info.civviesPatrol = patrol;
 		Add<CivvieCreator>(Obj("CivvieCreator", pos: new Vector3(-12, 0, 20)), c => c.civvies = new[] { "civvieman", "civviewoman" }.Select(n =>
@@ -326,7 +329,7 @@ public static class Scenes
 		Add<ChopperMoves>(Obj("Chopper", pos: new Vector3(0, 10, 50)), c => c.target = Obj("chopperTarget", pos: new Vector3(0, 30, 80)).transform);
 		if (n == 0 || n == 3) Range(info);
 		if (n == 3) info.gameObject.AddComponent<SloMo>();
-		if (n == 1 || n == 2 || n == 6) Creators(info, n == 6);
+		if (n == 1 || n == 2 || n == 6) Creators(info, n == 6, n == 2 ? new Vector3(4, 0, 26) : new Vector3(0, 0, 30));
 		if (n == 2 || n == 6) Civvies(info, n == 6);
 		if (n == 6) info.injuredCivvies = false;
 		if (n == 1) Level1();

@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
 		LevelInfo.bulletCam = true;
 		LevelInfo.fps = false;
 		LevelInfo.sensitivity = 2.5f;
+		LevelInfo.lastCivvieName = null;
 		UnityEngine.Random.InitState(1);
 	}
 

@@ -174,6 +174,32 @@ public class LevelTest : GameTest
 	}
 
 	[Fact]
+	public void ShootingTheZombiesGetsLevel2sCivviesOutAndLeftAloneTheyDie()
+	{
+		Start("level2", "playing", "2");
+		var evacuated = new System.Collections.Generic.HashSet<string>();
+		while (!Info.levelOver)
+		{
+			Assert.True(Time.time < 120, "timed out");
+			Host.Run(1.5f);
+			evacuated.UnionWith(Host.Screen.Where(s => s.EndsWith("/3")));
+			GameObject zombie = Host.Objects.FirstOrDefault(g => g.name == "zombie(Clone)" && g.GetComponent<Collider>() != null);
+			if (zombie == null) continue;
+			GameObject.FindGameObjectWithTag("Player").transform.LookAt(zombie.transform);
+			Host.Click("A");
+		}
+		Host.Frame();
+		Assert.Equal(new[] { "0/3", "1/3", "2/3" }, evacuated.OrderBy(s => s));
+		Assert.True(Shows("LEVEL COMPLETE") && Shows("Score"));
+		Assert.True(PlayerPrefs.HasKey("2"));
+
+		Start("level2", "playing", "2");
+		Until(() => Info.levelOver, 120f);
+		Host.Frame();
+		Assert.True(Shows("EVAC FAILED"));
+	}
+
+	[Fact]
 	public void TheShootingRangeCountsHitAndMissedTargets()
 	{
 		Start("level0", "playing", "0");

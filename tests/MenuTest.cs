@@ -70,11 +70,9 @@ public class MenuTest : GameTest
 		Start("mainmenu", "1", 0);
 		Shoot("scores2");
 		Assert.Equal("W22", Leaderboard.showing);
-		Leaderboard.Pick("W2u");
-		Host.Frame();
+		Program.Command("pick", "W2u");
 		Assert.Equal("level1", Application.loadedLevelName);
-		Leaderboard.Pick("WTS");
-		Host.Frame();
+		Program.Command("pick", "WTS");
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 	}
 

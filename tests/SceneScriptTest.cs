@@ -59,7 +59,9 @@ public class SceneScriptTest : GameTest
 		Assert.False(Find("part0").renderer.enabled);
 		Assert.Equal("large", Find("pausebutton").GetComponent<PauseButton>().guiSkin.GetStyle("button").font.name);
 		Assert.NotNull(Find("greenball(Clone)"));
-		Host.Touch(new[] { new Touch { fingerId = 0, phase = TouchPhase.Stationary }, new Touch { fingerId = 1, phase = TouchPhase.Began } });
+		Program.Command("tap", "100 100");
+		Assert.DoesNotContain(Host.log, l => l.Contains("finger(s)"));
+		Program.Command("tap", "100 100 300 300");
 		Assert.Contains("log: User has 2 finger(s) touching the screen", Host.log);
 	}
 
