@@ -109,7 +109,7 @@ public class BulletScript : MonoBehaviour {
 				hit.processedHit = true;
 				DoHitEffects(hit);
 				Instantiate(headShotBlood,hit.hit.point,hit.hit.rigidbody.rotation);
-				if(headshotSounds != null) {
+				if(headshotSounds != null && headshotSounds.Length > 0) {
 					bullet.audio.PlayOneShot(headshotSounds[Random.Range(0,headshotSounds.Length)]);
 				}
 				// player has hit this body, sweet!

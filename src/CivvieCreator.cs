@@ -23,7 +23,7 @@ public class CivvieCreator : MonoBehaviour {
 		while(civvie == null) {
 			civvie = civvies[Random.Range(0,civvies.Length)];
 			// avoid getting the same civvie repeatedly for good randomness
-			if(LevelInfo.lastCivvieName != null && civvie.name == LevelInfo.lastCivvieName) {
+			if(civvies.Length > 1 && LevelInfo.lastCivvieName != null && civvie.name == LevelInfo.lastCivvieName) {
 				civvie = null;
 			}
 			else {

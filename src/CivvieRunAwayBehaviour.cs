@@ -63,7 +63,7 @@ public class CivvieRunAwayBehaviour : MonoBehaviour {
 				}
 			}
 			animation.CrossFade(anim,0.5f);
-			if(anim.Contains("injured")) {
+			if(anim.ToLower().Contains("injured")) {
 				BroadcastMessage("Speed",Random.Range(0.25f,0.32f));
 			}
 			else if(anim.Contains("Walk")) {

@@ -31,7 +31,7 @@ public class GunButton : MonoBehaviour {
 		contentUnlockExplain = new GUIContent ("Unlock this item by Filling\nthe Headshot Bar");
 		contentUnlockOK = new GUIContent ("OK");
 		Vector2 size = styleText.CalcSize (contentUnlockExplain);
-		Vector2 size2 = styleButton.CalcSize(contentUnlockExplain);
+		Vector2 size2 = styleButton.CalcSize(contentUnlockOK);
 		rectUnlockExplain = new Rect (Screen.width/2 - size.x/2, Screen.height/2 - size.y/2, size.x, size.y);
 		rectUnlockOK = new Rect (Screen.width/2 - size2.x/2, rectUnlockExplain.y + rectUnlockExplain.height + 10, size2.x, size2.y);
 		rectUnlockBox = new Rect (rectUnlockExplain.x - 10, rectUnlockExplain.y-10, rectUnlockExplain.width+20, rectUnlockExplain.height + rectUnlockOK.height+20);
@@ -47,12 +47,11 @@ public class GunButton : MonoBehaviour {
 		float speed = 60;
 		if (!turning) {
 			turning = true;
-	        // Calculate a rotation a step closer to the target.
+	        // Turn a step further, until the whole angle is done.
 	        var degrees = Mathf.Abs(angle);
-	        var dest = Quaternion.Euler(0, 0, angle) * transform.rotation;
 	        while (degrees > 0) {
 	            var dt = speed * Time.deltaTime;
-	            transform.rotation = Quaternion.RotateTowards(transform.rotation, dest, dt);
+	            transform.rotation = Quaternion.Euler(0, 0, Mathf.Min(dt, degrees)) * transform.rotation;
 	            degrees -= dt;
 	            yield return null;
 	        }

@@ -307,6 +307,7 @@ public class LevelInfo : MonoBehaviour {
 			if(!AttachWeapons.Contains(currentGuns, gunIdx)) {
 				guns += "," + gunIdx;
 				PlayerPrefs.SetString("guns", guns);
+				PlayerPrefs.DeleteKey("unlock");
 				PlayerPrefs.Save();
 				toastEnd = Time.time + 5;
 				contentToast = new GUIContent(attachWeapons.GetWeaponName(gunIdx) + " Unlocked", textureUnlock);

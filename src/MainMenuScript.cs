@@ -6,6 +6,7 @@ public class MainMenuScript : MonoBehaviour {
 	public Texture2D level2;
 	public Texture2D level3;
 	public Texture2D level4;
+	public Texture2D level5;
 	
 	private LevelInfo levelInfo;
 	public int h = 100;
@@ -34,7 +35,7 @@ public class MainMenuScript : MonoBehaviour {
 			Application.LoadLevel(4);
 		}
 		x += w + margin;
-		if(GUI.Button(new Rect(x, y, w, h), new GUIContent("Level 5", level4))) {
+		if(GUI.Button(new Rect(x, y, w, h), new GUIContent("Level 5", level5))) {
 			Application.LoadLevel(5);
 		}
 		x += w + margin;

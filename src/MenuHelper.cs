@@ -13,7 +13,7 @@ public class MenuHelper : MonoBehaviour {
 		if(target == -1) return;
 		
 		float step = Mathf.Lerp(transform.localEulerAngles.y, target, damping * Time.deltaTime);
-		transform.Rotate(Vector3.up * step);
+		transform.Rotate(Vector3.up * (step - transform.localEulerAngles.y));
 	}
 	
 	void OnEnable () {
@@ -45,10 +45,10 @@ public class MenuHelper : MonoBehaviour {
 	
 	void onDragging(DragInfo di) {
 		if(di.delta.x > 0) {
-			target = transform.rotation.x - angle;
+			target = transform.localEulerAngles.y - angle;
 		}
 		else {
-			target = transform.rotation.x + angle;
+			target = transform.localEulerAngles.y + angle;
 		}
 	}
 }

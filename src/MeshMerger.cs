@@ -39,12 +39,12 @@ public class MeshMerger : MonoBehaviour
 
 		
 		Vector3[] vertices = new Vector3[vertsSum];
-		Vector3[] normals = new Vector3[normsSum];
+		Vector3[] normals = new Vector3[vertsSum];
 		Transform[] bones = new Transform[meshFilters.Length];
 		Matrix4x4[] bindPoses = new Matrix4x4[meshFilters.Length];
 		BoneWeight[] weights = new BoneWeight[vertsSum];
 		int[] triangles = new int[trisSum];
-		Vector2[] uvs = new Vector2[uvVVS];
+		Vector2[] uvs = new Vector2[vertsSum];
 		
 		int vertsDone = 0;
 		int normsDone = 0;
@@ -77,6 +77,7 @@ public class MeshMerger : MonoBehaviour
 			Vector2[] meshUVs = mf.mesh.uv;
 			for(int i = 0; i < meshUVs.Length; i++)
 				uvs[uvVVsDone++] = meshUVs[i];
+			normsDone = uvVVsDone = vertsDone;
 
 			boneIndex++;
 			

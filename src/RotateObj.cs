@@ -25,6 +25,7 @@ public class RotateObj : MonoBehaviour
 	
 	void ApplyDamage() {
 		if(!hit) {
+			hit = true;
 			Invoke("GoRate", 3.0f);
 		}
 	}

@@ -179,6 +179,7 @@ public class SettingManager : MonoBehaviour
 				}
 				// Closes the menu and undoes the pause that opening it may have set.
 				isShowing = !isShowing;
+				CancelInvoke("Pause");
 				Time.timeScale = 1;
 
 			}
@@ -192,6 +193,7 @@ public class SettingManager : MonoBehaviour
 			if (GUI.Button (rect1, new GUIContent (textures [6]), "trans_button")) {
 				Debug.Log ("restart button pressed");
 				// WaitForSeconds uses scaled time, so at timeScale 0 the delay would never end.
+				CancelInvoke("Pause");
 				Time.timeScale=1;
 				StartCoroutine(MyLoadLevel(2, Application.loadedLevel));
 			}
@@ -204,6 +206,7 @@ public class SettingManager : MonoBehaviour
 			
 			if (GUI.Button (rect1, new GUIContent (textures [3]), "trans_button")) {
 				Debug.Log ("home button pressed");
+				CancelInvoke("Pause");
 				Time.timeScale=1;	
 				StartCoroutine(MyLoadLevel(2, 1));
 			}
@@ -216,8 +219,10 @@ public class SettingManager : MonoBehaviour
 			// Pause waits 0.5 s so the slide-out can play before deltaTime drops to zero.
 			if(isShowing)
 				Invoke("Pause",0.5f);
-			else
+			else {
+				CancelInvoke("Pause");
 				Time.timeScale = 1;
+			}
 		}
 	}
 

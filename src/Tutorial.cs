@@ -271,6 +271,7 @@ public class Tutorial : MonoBehaviour
 	void Back()
 	{
 		idx--;
+		CancelInvoke("RemoveText");
 		showContent = true;
 		Reset();
 	}

@@ -49,7 +49,7 @@ public class ZombieSniperBehaviour : MonoBehaviour {
 	// NOW WITH SAFETIES!
 	private void EnsureInPosition()
 	{
-		if ( currentState != State.MOVING && sniperPosition != null && inPosition )
+		if ( currentState != State.MOVING && sniperPosition != null && !inPosition )
 		{
 			CancelInvoke("Change");
 
@@ -83,7 +83,7 @@ public class ZombieSniperBehaviour : MonoBehaviour {
 		{
 			transform.LookAt( new Vector3( sniperPosition.position.x, transform.position.y, sniperPosition.position.z ) );
 			Vector3 direction = sniperPosition.transform.position - transform.position;
-			transform.Translate(direction * walkSpeed * Time.deltaTime, sniperPosition.transform);
+			transform.Translate(direction * walkSpeed * Time.deltaTime, Space.World);
 		}
 	}
 
@@ -196,6 +196,7 @@ public class ZombieSniperBehaviour : MonoBehaviour {
 	{
 		// Halt all thinking
 		brake = true;
+		CancelInvoke("EnsureInPosition");
 		currentState = State.DEAD;
 
 		string anim =  (Random.value > 0.5) ? "zfallToFace" : "zfallBack";

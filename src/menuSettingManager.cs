@@ -192,12 +192,12 @@ public class MenuSettingManager : MonoBehaviour
 
         ok = new Rect(box.x + box.width - sizeOK.x, box.y + box.height - sizeOK.y, sizeOK.x, sizeOK.y);
 
-        rightSide = -width * widthMultiplier;
+        rightSide = -this.width * widthMultiplier;
 
         if (Application.isEditor)
         {
             isShowing = true;
-            rightSide = -width;
+            rightSide = -this.width;
         }
         UpdateSettings();
         isShowing = false;
@@ -476,12 +476,12 @@ public class MenuSettingManager : MonoBehaviour
                 if (isShowing)
                 {
                     audio.PlayOneShot(done);
-                    paused.guiTexture.enabled = false;
+                    if (paused != null) paused.guiTexture.enabled = false;
                 }
                 else
                 {
                     audio.PlayOneShot(open);
-                    paused.guiTexture.enabled = true;
+                    if (paused != null) paused.guiTexture.enabled = true;
                 }
                 isShowing = !isShowing;
                 if (isShowing)
@@ -507,6 +507,7 @@ public class MenuSettingManager : MonoBehaviour
                             0, 0, 0, 0);                             
                     }
 
+                    CancelInvoke("Pause");
                     Time.timeScale = 1;
                     if (hasAds)
                     {
@@ -537,6 +538,7 @@ public class MenuSettingManager : MonoBehaviour
 
     System.Collections.IEnumerator MyLoadInfo()
     {
+        CancelInvoke("Pause");
         Time.timeScale = 1.0f;
         yield return new WaitForSeconds(0.3f);
         Application.LoadLevel("info");

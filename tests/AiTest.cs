@@ -94,6 +94,11 @@ public class AiTest : GameTest
 		Assert.Contains("evacuated", Host.sounds);
 		Host.Frame();
 		Assert.True(Shows("1/3"));
+
+		StartWithout("level2", "ZombieCreator");
+		CivvieCreator creator = Find("CivvieCreator").GetComponent<CivvieCreator>();
+		creator.civvies = creator.civvies.Take(1).ToArray();
+		Until(() => Host.Objects.Count(g => g.name == "civvieman(Clone)") == 2, 20f);
 	}
 
 	[Fact]
@@ -160,5 +165,22 @@ public class AiTest : GameTest
 		Shoot("sniper(Clone)");
 		Assert.Equal(1, Info.killed);
 		Assert.Equal(ZombieSniperBehaviour.State.DEAD, Find("sniper(Clone)").GetComponent<ZombieSniperBehaviour>().currentState);
+
+		// A turned marker; the check every 30 s leaves a sniper in position, alive or dead, where it is.
+		for (int kill = 0; kill < 2; kill++)
+		{
+			Start("level4", "playing", "4");
+			Find("sniperposition").transform.rotation = Quaternion.Euler(0, 90, 0);
+			Find("Player").GetComponent<Collider>().enabled = false;
+			sniper = Spawned(20f, "sniper(Clone)");
+			float spawned = Time.time;
+			behaviour = sniper.GetComponent<ZombieSniperBehaviour>();
+			Until(() => behaviour.currentState != ZombieSniperBehaviour.State.MOVING, 40f);
+			Until(() => Time.time > spawned + 25f, 30f);
+			if (kill == 1) { Shoot("sniper(Clone)"); Shoot("sniper(Clone)"); }
+			Until(() => Time.time > spawned + 31f, 10f);
+			Assert.NotEqual(ZombieSniperBehaviour.State.MOVING, behaviour.currentState);
+			Assert.Equal(kill == 1, behaviour.currentState == ZombieSniperBehaviour.State.DEAD);
+		}
 	}
 }

@@ -117,6 +117,15 @@ public class MenuTest : GameTest
 		Start("menu2");
 		Host.Click("Level 1");
 		Assert.Equal(1, Application.loadedLevel);
+
+		// A finger that stops after a drag stops the ring.
+		Start("menu3");
+		Host.Touch(new[] { new Touch { position = new Vector2(400, 240), phase = TouchPhase.Began } });
+		Host.Touch(new[] { new Touch { position = new Vector2(450, 240), deltaPosition = new Vector2(50, 0), phase = TouchPhase.Moved } });
+		Host.Frame();
+		before = Find("ring").transform.rotation;
+		Host.Run(0.5f);
+		Assert.Equal(0f, Quaternion.Angle(before, Find("ring").transform.rotation), 2);
 	}
 
 	[Fact]
@@ -143,6 +152,18 @@ public class MenuTest : GameTest
 		Host.Click("pause");
 		Host.Click("play");
 		Assert.False(AdBanner.showing);
+		Host.Run(0.6f);
+		Assert.Equal(1f, Time.timeScale);
+
+		// A scene without the paused overlay.
+		Host.build = name => { Scenes.Build(name); GameObject.Find("paused").name = "overlay"; };
+		try { Start("mainmenu"); } finally { Host.build = Scenes.Build; }
+		Host.Click("pause");
+		Host.Run(0.6f);
+		Assert.Equal(0f, Time.timeScale);
+		Host.Click("play");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
@@ -189,6 +210,12 @@ public class MenuTest : GameTest
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Host.Run(0.1f);
 		Assert.Equal("info", Application.loadedLevelName);
+		Start("mainmenu");
+		Host.Click("pause");
+		Host.Run(0.3f);
+		Host.Click("info");
+		Host.Run(0.4f);
+		Assert.Equal("info", Application.loadedLevelName);
 
 		Start("mainmenu");
 		Host.Click("pause");
@@ -234,6 +261,20 @@ public class MenuTest : GameTest
 		Assert.Equal(new[] { "http://www.facebook.com", "http://www.tweeter.com" }, Host.urls);
 		Host.Click("closed");
 		Host.Run(0.6f);
+		Host.Click("restart");
+		Host.Run(2.1f);
+		Assert.Equal(2, Host.log.Count(l => l == "scene: info"));
+
+		// The bar closed, unmuted (the first case muted) or left within the half second before its pause.
+		Start("info");
+		foreach (string button in new[] { "open", "soundoff" })
+		{
+			Host.Click("closed");
+			Host.Click(button);
+			Host.Run(0.6f);
+			Assert.Equal(1f, Time.timeScale);
+		}
+		Host.Click("closed");
 		Host.Click("restart");
 		Host.Run(2.1f);
 		Assert.Equal(2, Host.log.Count(l => l == "scene: info"));

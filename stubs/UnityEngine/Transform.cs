@@ -4,6 +4,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
+	public enum Space { World, Self }
+
 	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
@@ -71,6 +73,6 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void Translate(Vector3 v) { position += TransformDirection(v); }
-		public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo == null ? v : relativeTo.TransformDirection(v); }
+		public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.World ? v : TransformDirection(v); }
 	}
 }
