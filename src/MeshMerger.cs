@@ -24,14 +24,10 @@ public class MeshMerger : MonoBehaviour
 		
 		
 		int vertsSum = 0;
-		int normsSum = 0;
 		int trisSum = 0;
-		int uvVVS = 0;
 		foreach(MeshFilter mf in meshFilters) {
 			vertsSum += mf.mesh.vertices.Length;
-			normsSum += mf.mesh.normals.Length;
 			trisSum += mf.mesh.triangles.Length;
-			uvVVS += mf.mesh.uv.Length;
 			
 			if(material == null)
 				material = mf.gameObject.renderer.material;

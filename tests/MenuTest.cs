@@ -210,6 +210,7 @@ public class MenuTest : GameTest
 		Assert.Equal("mainmenu", Application.loadedLevelName);
 		Host.Run(0.1f);
 		Assert.Equal("info", Application.loadedLevelName);
+
 		Start("mainmenu");
 		Host.Click("pause");
 		Host.Run(0.3f);
