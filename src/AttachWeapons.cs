@@ -48,7 +48,7 @@ public class AttachWeapons : MonoBehaviour {
         for (int i = 0; i < use.Length; i++)
         {
             GameObject g = weapons[use[i]];
-            GameObject obj = (Instantiate(g) as GameObject);
+            GameObject obj = Instantiate(g) as GameObject;
             obj.transform.parent = gw.transform;
             obj.transform.localPosition = g.transform.position;
             obj.transform.localRotation = g.transform.rotation;

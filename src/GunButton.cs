@@ -14,7 +14,7 @@ public class GunButton : MonoBehaviour {
 
 		contentUnlock = new GUIContent (unlock);
 		rectUnlock = new Rect (
-			Screen.width * ( (float)index / 5.0f) + contentUnlock.image.width - 5, 
+			Screen.width * (index / 5.0f) + contentUnlock.image.width - 5, 
 			Screen.height*0.3f, 
 			contentUnlock.image.width,
 			contentUnlock.image.height

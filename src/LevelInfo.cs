@@ -555,8 +555,8 @@ public class LevelInfo : MonoBehaviour {
 	private int CalcScore(int shots, int kills, int headshots) {
 		if(headshots > kills) headshots = kills;
 		if(kills < 0) kills = 0;
-		float killPerShots = shots == 0 ? 0 : ((float)kills / (float)shots);
-		float headshotPerKills = kills == 0 ? 0 : ((float)headshots / (float)kills);
+		float killPerShots = shots == 0 ? 0 : ((float)kills / shots);
+		float headshotPerKills = kills == 0 ? 0 : ((float)headshots / kills);
 		float result = ((killPerShots * 4) + (headshotPerKills * 1)) / 5f;
 		int finalScore = Mathf.FloorToInt(result * 100f);
 		return finalScore + scoreBonus;

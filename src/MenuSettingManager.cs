@@ -282,7 +282,7 @@ public class MenuSettingManager : MonoBehaviour
         }
 
         settingRect.width = Screen.width * 0.1f;
-        float ratio = settingRect.width / (float)pauseContent.image.width;
+        float ratio = settingRect.width / pauseContent.image.width;
         settingRect.height = pauseContent.image.height * ratio;
 
         settingRect.x = Screen.width - settingRect.width;

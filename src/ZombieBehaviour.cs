@@ -168,7 +168,7 @@ public class ZombieBehaviour : MonoBehaviour {
 				BroadcastMessage("Speed", 0.7f);
 				Play("zshamble");
 			}
-			Invoke ("Change", (float)Random.Range(4, 8));
+			Invoke ("Change", Random.Range(4, 8));
 			break;
 		case 2: //walk 4 to 8 sec / random
 			if(!IsPlaying("zwalk"))
@@ -176,7 +176,7 @@ public class ZombieBehaviour : MonoBehaviour {
 				BroadcastMessage("Speed", 1.0f);
 				Play("zwalk");
 			}
-			Invoke ("Change", (float)Random.Range(4, 8));
+			Invoke ("Change", Random.Range(4, 8));
 
 			break;
 		case 3: //fall down 1 to 4 sec / random
@@ -193,7 +193,7 @@ public class ZombieBehaviour : MonoBehaviour {
 				BroadcastMessage("Speed", 0.1f);
 				Play("zbeginToCrawl");
 			}
-			Invoke ("Change", (0.5f));
+			Invoke ("Change", 0.5f);
 
 			break;
 		case 5: //crawl 4 - 8 sec/ random
@@ -202,7 +202,7 @@ public class ZombieBehaviour : MonoBehaviour {
 				BroadcastMessage("Speed", 0.4f);
 				Play("zcrawl");
 			}
-			Invoke ("Change", (float)Random.Range(4, 8));
+			Invoke ("Change", Random.Range(4, 8));
 			break;
 		case 6: //stand up 3 -6 sec /random
 			if(!IsPlaying("zstandUp"))

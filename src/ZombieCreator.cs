@@ -51,7 +51,7 @@ public class ZombieCreator : MonoBehaviour {
 			{
 				levelInfo.currentOnScreen++;
 				lastSpawn = Time.time;
-				Invoke("Make", (float)Random.Range(1, 4));
+				Invoke("Make", Random.Range(1, 4));
 			}
 		}
 	}

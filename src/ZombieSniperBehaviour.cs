@@ -106,21 +106,21 @@ public class ZombieSniperBehaviour : MonoBehaviour {
 				animation.CrossFade("zidle", 0.5f);
 
 				CancelInvoke("Change");
-				Invoke("Change", (float)Random.Range(2,4));
+				Invoke("Change", Random.Range(2,4));
 			break;
 			case State.IDLE:
 				currentState = State.PREPATTACK;
 				animation.CrossFade(Random.Range(0,2) == 0 ? "zattack1" : "zattack2", 0.5f);
 
 				CancelInvoke("Change");
-				Invoke("Change", (float)Random.Range(5, 10));
+				Invoke("Change", Random.Range(5, 10));
 			break;
 			case State.PREPATTACK:
 				currentState = State.ATTACK;
 				animation.CrossFade(Random.Range(0,2) == 0 ? "zattack1" : "zattack2", 0.5f);
 
 				CancelInvoke("Change");
-				Invoke("Change", (float)Random.Range(3,10));
+				Invoke("Change", Random.Range(3,10));
 				Shoot();
 			break;
 			case State.ATTACK:
@@ -128,14 +128,14 @@ public class ZombieSniperBehaviour : MonoBehaviour {
 				animation.CrossFade("zidle", 0.5f);
 
 				CancelInvoke("Change");
-				Invoke("Change", (float)Random.Range(3,4));
+				Invoke("Change", Random.Range(3,4));
 			break;
 			case State.HIT:
 				currentState = State.AFTERHIT;
 				animation.CrossFade(Random.Range(0,2) == 0 ? "zfallToFace" : "zfallBack", 0.5f);
 
 				CancelInvoke("Change");
-				Invoke("Change", (float)Random.Range(5,7));
+				Invoke("Change", Random.Range(5,7));
 			break;
 			case State.AFTERHIT:
 				currentState = Random.Range(0,2) == 0 ? State.PREPATTACK : State.IDLE;
