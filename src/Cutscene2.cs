@@ -126,7 +126,6 @@ public class Cutscene2 : MonoBehaviour
 					if (h - touch.position.y < h*0.25f) {
 						cooledOff = false;
 						Invoke ("CoolOff", 0.2f);
-						float pct = touch.position.x / w;
 						float newGuns = gunButtons.Length;
 						float gunWidth = w / newGuns;
 						

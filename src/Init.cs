@@ -70,7 +70,6 @@ public class Init : MonoBehaviour {
 		int numPlays = PlayerPrefs.GetInt ("numplays", 0);
 		PlayerPrefs.SetInt ("numplays", numPlays+1);
 		PlayerPrefs.Save ();
-		int numPlays2 = PlayerPrefs.GetInt ("numplays", 0);
 		if (numPlays > 0) {
 			Application.LoadLevel ("mainmenu");
 		} else {

@@ -367,8 +367,6 @@ public class LevelInfo : MonoBehaviour {
 		}
 		
 		PlayerPrefs.SetString("heyzap", "Just got my high score of " + score + "% on " + PlayerPrefs.GetString("title"));
-		string totals = string.Empty + score + "." + killed;
-		string dataUpdate = string.Empty + totals + "%";
 	}
 	
 	private void Dead(Transform t) {
@@ -452,7 +450,6 @@ public class LevelInfo : MonoBehaviour {
 				score = CalcScore(bullets, killed, headshots);
 				player.BroadcastMessage("StopAiming", SendMessageOptions.DontRequireReceiver);
 				Time.timeScale = 0.05f;
-				int currentScore = PlayerPrefs.GetInt(level, -1);
 	
 				if(!dead && level != "-1") {
 					SaveScore(score);

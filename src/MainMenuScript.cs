@@ -40,7 +40,6 @@ public class MainMenuScript : MonoBehaviour {
 		}
 		x += w + margin;
 		
-		float tmp = GUI.HorizontalSlider(new Rect(Screen.width/2, Screen.height - 50, 200, 60), LevelInfo.touchSensitivity, 3f, 10f);
-		LevelInfo.touchSensitivity = tmp;
+		LevelInfo.touchSensitivity = GUI.HorizontalSlider(new Rect(Screen.width/2, Screen.height - 50, 200, 60), LevelInfo.touchSensitivity, 3f, 10f);
 	}
 }

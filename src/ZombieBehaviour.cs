@@ -285,8 +285,7 @@ public class ZombieBehaviour : MonoBehaviour {
 		if ( zombieState != 4 && zombieState != 5) //not while starting to crawl, or crawling
 		{
 			CancelInvoke("Change");
-			int newZombieState = Random.Range(8, 10);
-			zombieState = newZombieState;
+			zombieState = Random.Range(8, 10);
 			Invoke ("Change", 0.0f);
 		}
 	}
