@@ -9,8 +9,8 @@ public class LayoutTitle : MonoBehaviour {
 	private GUIStyle red;
 	private Rect zombie;
 	private Rect game;
-	private GUIContent contentWar;
-	private GUIContent contentUrban;
+	private GUIContent contentGame;
+	private GUIContent contentZombie;
 	private GUIContent contentZombies;
 	
 	void  Start () {
@@ -18,22 +18,22 @@ public class LayoutTitle : MonoBehaviour {
 		orange = skin.GetStyle ("orange");
 		red = skin.GetStyle ("zombie");
 		
-		contentWar = new GUIContent ("GAME");
-		contentUrban = new GUIContent ("ZOMBIE");
+		contentGame = new GUIContent ("GAME");
+		contentZombie = new GUIContent ("ZOMBIE");
 		contentZombies = new GUIContent ("zombies");
 		
-		Vector2 sw = green.CalcSize (contentWar);
-		Vector2 su = orange.CalcSize (contentUrban);
+		Vector2 sizeGame = green.CalcSize (contentGame);
+		Vector2 sizeZombie = orange.CalcSize (contentZombie);
 		
-		int r = 0;
-		int d = 2;
+		int top = 0;
+		int gap = 2;
 
-		game = new Rect(Screen.width - sw.x - d, r, sw.x, sw.y);
-		zombie = new Rect(game.x - su.x - d, r, su.x, su.y);
+		game = new Rect(Screen.width - sizeGame.x - gap, top, sizeGame.x, sizeGame.y);
+		zombie = new Rect(game.x - sizeZombie.x - gap, top, sizeZombie.x, sizeZombie.y);
 	}
 	
 	void  OnGUI () {
-		GUI.Label (game, contentWar, green);
-		GUI.Label (zombie, contentUrban, orange);
+		GUI.Label (game, contentGame, green);
+		GUI.Label (zombie, contentZombie, orange);
 	}
 }
