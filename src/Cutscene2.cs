@@ -126,16 +126,16 @@ public class Cutscene2 : MonoBehaviour
 					if (h - touch.position.y < h*0.25f) {
 						cooledOff = false;
 						Invoke ("CoolOff", 0.2f);
-						float newGuns = gunButtons.Length;
-						float gunWidth = w / newGuns;
+						float numGuns = gunButtons.Length;
+						float gunWidth = w / numGuns;
 						
 						float curGunSide = gunWidth;
-						for (int i3 = 0; i3 < newGuns; i3++) {
+						for (int gunIdx = 0; gunIdx < numGuns; gunIdx++) {
 							if (touch.position.x < curGunSide) {
 								for (int g = 0; g < guns.Length; g++) {
-									if (i3 == guns[g]) {
+									if (gunIdx == guns[g]) {
 										foreach(GunButton go in gunButtons) {
-					 						if (i3 == go.index) {
+					 						if (gunIdx == go.index) {
 												go.BroadcastMessage("Chosen");
 												audio.PlayOneShot(chose);
 												

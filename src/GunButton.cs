@@ -68,21 +68,21 @@ public class GunButton : MonoBehaviour {
 	private GUIContent contentBuy;
 	private Rect rectUnlock;
 	private Rect rectBuy;
-	private bool b;
-	private bool u;
+	private bool showBuy;
+	private bool showUnlock;
 	void Unlock () {
 		if (unlock != null) {
-			u = true;
+			showUnlock = true;
 		}
 	}
 	void Buy () {
 		if (buy != null) {
-			b = true;
+			showBuy = true;
 		}
 	}
 	void NoBuy () {
 		if (buy != null) {
-			b = false;
+			showBuy = false;
 		}
 	}
 	void Inactive () {
@@ -107,12 +107,12 @@ public class GunButton : MonoBehaviour {
 		GUI.depth = 0;
 
 		if (show) {
-			if (u) {
+			if (showUnlock) {
 				if (GUI.Button (rectUnlock, contentUnlock)) {
 					explain = true;
 				}
 			}
-			if (b) {
+			if (showBuy) {
 				if (GUI.Button (rectBuy, contentBuy)) {
 					string gun = string.Empty;
 					switch (index) {
