@@ -3,7 +3,7 @@ using UnityEngine;
 public class FlurryWrapper
 {
 	private static FlurryAgent agent;
-	private static readonly string lok = "lock";
+	private static readonly string lockObject = "lock";
 	
 	static void Init() {
 		agent = new FlurryAgent();
@@ -12,14 +12,14 @@ public class FlurryWrapper
 	}
 	
 	public static void Stop() {
-		lock (lok) {
+		lock (lockObject) {
 			if (agent != null) {
 				agent.onEndSession ();
 			}
 		}
 	}
 	public static void SendUserId(string id) {
-		lock (lok) {
+		lock (lockObject) {
 			if (agent == null) {
 				Init ();
 			}
@@ -27,7 +27,7 @@ public class FlurryWrapper
 		}
 	}
 	public static void PageView() {
-		lock (lok) {
+		lock (lockObject) {
 			if (agent == null) {
 				Init ();
 			}
@@ -36,7 +36,7 @@ public class FlurryWrapper
 	}
 	
 	public static void SendEvent(string e) {
-		lock (lok) {
+		lock (lockObject) {
 			if (agent == null) {
 				Init ();
 			}

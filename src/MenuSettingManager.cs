@@ -117,14 +117,14 @@ public class MenuSettingManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                GameObject dup = GameObject.Find("SettingManager");
-                if (!dup)
+                GameObject newactor = GameObject.Find("SettingManager");
+                if (!newactor)
                 {
-                    dup = (GameObject) Instantiate(Resources.Load("SettingManager"));
-                    dup.name = "SettingManager";
+                    newactor = (GameObject) Instantiate(Resources.Load("SettingManager"));
+                    newactor.name = "SettingManager";
                 }
 
-                _instance = dup.GetComponent<SettingManager>();
+                _instance = newactor.GetComponent<SettingManager>();
             }
             return _instance;
         }
@@ -148,14 +148,14 @@ public class MenuSettingManager : MonoBehaviour
     void Start()
     {
         contentLogo = new GUIContent(textures[10]);
-        int width = Screen.width / 2;
-        Vector2 s = skin.GetStyle("button").CalcSize(contentLogo);
-        float transform = width / s.x;
-        rectLogo = new Rect(Screen.width / 2 - width / 2, 0, width, s.y * transform);
+        int logoWidth = Screen.width / 2;
+        Vector2 size = skin.GetStyle("button").CalcSize(contentLogo);
+        float scale = logoWidth / size.x;
+        rectLogo = new Rect(Screen.width / 2 - logoWidth / 2, 0, logoWidth, size.y * scale);
 
         contentHeyzapBadge = new GUIContent(textures[11]);
-        s = skin.GetStyle("button").CalcSize(contentHeyzapBadge);
-        rectHeyzapBadge = new Rect(Screen.width - s.x, 0, s.x, s.y);
+        size = skin.GetStyle("button").CalcSize(contentHeyzapBadge);
+        rectHeyzapBadge = new Rect(Screen.width - size.x, 0, size.x, size.y);
 
         GunScript.bulletCam = LevelInfo.bulletCam;
 
@@ -294,10 +294,10 @@ public class MenuSettingManager : MonoBehaviour
             bgrRect.x = settingRect.x + settingRect.width + 10 - bgrRect.width;
         }
 
-        Matrix4x4 tmp = GUI.matrix;
+        Matrix4x4 matrixBackup = GUI.matrix;
         GUIUtility.RotateAroundPivot(angle, pivot);
         GUI.DrawTexture(bgrRect, bar);
-        GUI.matrix = tmp;
+        GUI.matrix = matrixBackup;
 
         int cnt = -1;
         Rect rectTmp = new Rect();
@@ -305,20 +305,20 @@ public class MenuSettingManager : MonoBehaviour
         rectTmp.height = rectTmp.width;
         if (isShowing && !showSettings)
         {
-            Rect theirRect = new Rect(rectTmp.x, rectTmp.y, rectTmp.width, rectTmp.height);
+            Rect buttonRect = new Rect(rectTmp.x, rectTmp.y, rectTmp.width, rectTmp.height);
             rectTmp.x = settingRect.x + settingRect.width * (0.5f + Mathf.Cos(angle * Mathf.PI / 180));
             rectTmp.y = settingRect.y + settingRect.width * (0.5f + Mathf.Sin(angle * Mathf.PI / 180));
-            theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-            theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+            buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+            buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
             ++cnt;
 
             rectTmp.x = settingRect.x + settingRect.width * (0.5f + Mathf.Cos(angle * Mathf.PI / 180));
             rectTmp.y = settingRect.y + settingRect.width * (0.5f + Mathf.Sin(angle * Mathf.PI / 180));
-            theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-            theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+            buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+            buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
-            if (GUI.Button(theirRect, new GUIContent(textures[9]), "trans_button"))
+            if (GUI.Button(buttonRect, new GUIContent(textures[9]), "trans_button"))
             {
                 audio.PlayOneShot(done);
                 showSettings = true;
@@ -327,18 +327,18 @@ public class MenuSettingManager : MonoBehaviour
 
             if (hasInfo)
             {
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
                 ++cnt;
 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
 
-                if (GUI.Button(theirRect, new GUIContent(textures[4]), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(textures[4]), "trans_button"))
                 {
                     FlurryWrapper.SendEvent("Nav Info");
                     audio.PlayOneShot(done);
@@ -352,11 +352,11 @@ public class MenuSettingManager : MonoBehaviour
 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
                 
-                if (GUI.Button(theirRect, new GUIContent(textures[5]), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(textures[5]), "trans_button"))
                 {
                     FlurryWrapper.SendEvent("Nav Star");
                     audio.PlayOneShot(done);
@@ -370,13 +370,13 @@ public class MenuSettingManager : MonoBehaviour
 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
                 Texture currentVolume = GameManager.isSoundOn ? textures[3] : textures[2];
 
 
-                if (GUI.Button(theirRect, new GUIContent(currentVolume), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(currentVolume), "trans_button"))
                 {
                     GameManager.isSoundOn = !GameManager.isSoundOn;
                     GameManager.isMute = !GameManager.isMute;
@@ -405,13 +405,13 @@ public class MenuSettingManager : MonoBehaviour
                 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
 
                 Texture currentExit = textures[6];
 
-                if (GUI.Button(theirRect, new GUIContent(currentExit), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(currentExit), "trans_button"))
                 {
                     FlurryWrapper.SendEvent("Nav Exit");
                     audio.PlayOneShot(done);
@@ -424,10 +424,10 @@ public class MenuSettingManager : MonoBehaviour
 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
-                if (GUI.Button(theirRect, new GUIContent(textures[8]), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(textures[8]), "trans_button"))
                 {
                     FlurryWrapper.SendEvent("Nav Restart");
                     audio.PlayOneShot(done);
@@ -442,11 +442,11 @@ public class MenuSettingManager : MonoBehaviour
 
                 rectTmp.x += rectTmp.width * Mathf.Cos(angle * Mathf.PI / 180);
                 rectTmp.y += rectTmp.width * Mathf.Sin(angle * Mathf.PI / 180);
-                theirRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
-                theirRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
+                buttonRect.x = rectTmp.x - rectTmp.width / 2f + (rightSide + width) * Mathf.Cos(angle * Mathf.PI / 180) - margin * cnt;
+                buttonRect.y = rectTmp.y - rectTmp.height / 2f + (rightSide + width) * Mathf.Sin(angle * Mathf.PI / 180);
 
 
-                if (GUI.Button(theirRect, new GUIContent(textures[7]), "trans_button"))
+                if (GUI.Button(buttonRect, new GUIContent(textures[7]), "trans_button"))
                 {
                     FlurryWrapper.SendEvent("Nav Back");
                     audio.PlayOneShot(done);
