@@ -1,9 +1,5 @@
 using UnityEngine;
 
-#if !UNITY_FLASH
-#endif
-
-
 public class Tutorial : MonoBehaviour
 {
 	public static int num = 15;
