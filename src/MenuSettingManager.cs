@@ -192,12 +192,12 @@ public class MenuSettingManager : MonoBehaviour
 
         ok = new Rect(box.x + box.width - sizeOK.x, box.y + box.height - sizeOK.y, sizeOK.x, sizeOK.y);
 
-        rightSide = -this.width * widthMultiplier;
+        rightSide = -width * widthMultiplier;
 
         if (Application.isEditor)
         {
             isShowing = true;
-            rightSide = -this.width;
+            rightSide = -width;
         }
         UpdateSettings();
         isShowing = false;
